@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using garvoVo.BaseLogic.BaseModel;
 using garvoVo.Logic.IXS.Messages;
-using garvoVo.Logic.IXS.Messages.Replies;
+using garvoVo.Logic.IXS.Model.Actions;
 using garvoVo.Logic.IXS.Model;
 
 

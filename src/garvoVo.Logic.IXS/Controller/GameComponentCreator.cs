@@ -747,19 +747,19 @@ namespace garvoVo.Logic.IXS.Controller {
 			switch (scoringCardIndex) {
 				case 0: return ActionController.GetScorePerSquaresOnMap(player, null, 2);
 				case 1: return ActionController.GetScoreForCompleteRegion(player, 1, LandscapeType.None, 1);
-				case 2: return ActionController.GetScorePerRessources(LandscapeObjectType.Sheep, 1, 1, false, player, game);
+				case 2: return ActionController.GetScorePerRessources(LandscapeObjectType.Sheep, 1, 1, false, player, game, -1, null);
 				case 3: return ActionController.GetScoreForCompleteRegion(player, 3, LandscapeType.None, 3);
 				case 4: return ActionController.GetScorePerBrochsOnMountains(player, null);
 				case 5: return ActionController.GetScoreForForBrochFarmLighthouseSet(player);
-				case 6: return ActionController.GetScoreForMostRessources(player, LandscapeObjectType.Whisky, game);
-				case 7: return ActionController.GetScoreForMostRessources(player, LandscapeObjectType.Ship, game);
-				case 8: return ActionController.GetScoreForAnimalsNextToFarms(player, game);
-				case 9: return ActionController.GetScoreForMostIncome(game, player);
-				case 10: return ActionController.GetScoreForCattleOnCastleRoad(game, player);
-				case 11: return ActionController.GetScoreForShipLighthouseWaterArea(player);
-				case 12: return ActionController.GetScoreForCastleRoadTile(game, player);
-				case 13: return ActionController.GetScoreForVerticalLines(game, player);
-				case 14: return ActionController.GetScoreForLargestWaterAreaTile(player);
+				case 6: return ActionController.GetScoreForMostRessources(player, LandscapeObjectType.Whisky, game, null);
+				case 7: return ActionController.GetScoreForMostRessources(player, LandscapeObjectType.Ship, game, null);
+				case 8: return ActionController.GetScoreForAnimalsNextToFarms(player, game, null);
+				case 9: return ActionController.GetScoreForMostIncome(game, player, null);
+				case 10: return ActionController.GetScoreForCattleOnCastleRoad(game, player, null);
+				case 11: return ActionController.GetScoreForShipLighthouseWaterArea(player, null);
+				case 12: return ActionController.GetScoreForCastleRoadTile(game, player, null);
+				case 13: return ActionController.GetScoreForVerticalLines(game, player, null);
+				case 14: return ActionController.GetScoreForLargestWaterAreaTile(player, null);
 				case 15: return ActionController.GetScoreForCompleteRegion(player, 1, LandscapeType.Mountain, 2);
 				default:
 					throw new Exception("Cant handle case: " + scoringCardIndex);

@@ -3,11 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using garvoVo.BaseLogic.BaseController;
 using garvoVo.BaseLogic.BaseModel;
-using garvoVo.BaseLogic.Enhancements;
 using garvoVo.BaseLogic.MatchMaking;
-using garvoVo.BaseLogic.Social;
 using garvoVo.Logic.IXS.AI;
-using garvoVo.Logic.IXS.Messages.Replies;
 using garvoVo.Logic.IXS.Messages.Signals;
 using garvoVo.Logic.IXS.Model;
 using garvoVo.Logic.IXS.Model.Actions;
@@ -25,6 +22,7 @@ namespace garvoVo.Logic.IXS.Controller
                 throw new Exception("you need at least 2 players for IXS");
             var g = (IXSAdditionalData)gd.AdditionalGameData;
             var ga = CreateNewGame(gd.GameType, gd.GameId, gd.TurnTimeInMinutes, gd.SortedPlayerNamePairs, g.Wanderer, g.ScoringTiles, g.RandomSeed, g.AsyncAIPriceing, g.AsyncAIConstruction, false);
+            ga.NetworkGameInfos = new NetworkGameInfos { AdditionalGameData = g };
             foreach (var playerIdNamePic in gd.SortedPlayerNamePairs)
             {
                 ga.Players[playerIdNamePic.Id].ImageUrl = playerIdNamePic.ImageUrl;

@@ -507,8 +507,8 @@ namespace garvoVo.Logic.IXS.AI
             foreach (var playerKvp in player.Regions)
             {
                 Region region = playerKvp.Value;
-                if (region.LandscapeType != LandscapeType.Farm) continue;
-                int nObjects = region.LandscapeObjects[(int)LandscapeObjectType.Brochs];
+                if (region.LandscapeType != LandscapeType.Mountain) continue;
+                int nObjects = region.LandscapeObjects[(int)LandscapeObjectType.Broch];
                 if (nObjects == 1) // brochs points
                     score += region.IsComplete() ? 1 : BROCHS_IN_INCOMPLETE_1;
                 else if (nObjects == 2)
@@ -521,7 +521,7 @@ namespace garvoVo.Logic.IXS.AI
 
         private double FarmAnimalScoring(Player player, Game game)
         {
-            int nAnimals = player.LandscapeObjects[(int)LandscapeObjectType.Pigs] + player.LandscapeObjects[(int)LandscapeObjectType.Sheep];
+            int nAnimals = player.LandscapeObjects[(int)LandscapeObjectType.Cattle] + player.LandscapeObjects[(int)LandscapeObjectType.Sheep];
             var listOfRowNumbersForRemoval = new List<int>();
             int score = ActionController.GetScoreForAnimalsNextToFarms(player, game, listOfRowNumbersForRemoval);
             return score + ANIMALS_WITHOUT_FARMS * (nAnimals - score);
@@ -539,7 +539,7 @@ namespace garvoVo.Logic.IXS.AI
             {
                 Region region = player_region.Value;
                 if (region.LandscapeType != LandscapeType.Water) continue;
-                if (region.LandscapeObjects[(int)LandscapeObjectType.LightHouse] > 0)
+                if (region.LandscapeObjects[(int)LandscapeObjectType.Lighthouse] > 0)
                 {
                     if (region.LandscapeObjects[(int)LandscapeObjectType.Ship] > 0)
                         score += 3;
@@ -568,7 +568,7 @@ namespace garvoVo.Logic.IXS.AI
                     var action = (EarnScorePerRessourcesAction)game.LandscapeTiles[id].BonusScore;
                     var ressourceType = action.RessourceType;
                     var requiredAmount = action.RequiredRessourceAmount;
-                    double pointsPerObject = action.GainedScore*(1.0 + IXSBaseAI.estimateCompletionPercentage(game,player.Regions[game.LandscapeTiles[id].RegionIds[(int)LandscapePosition.Center]],roundsToGo,aiPersonality))/requiredAmount;
+                    double pointsPerObject = action.GainedScore*(1.0 + IXSBaseAI.estimateCompletionPercentage(game,player.Regions[game.LandscapeTiles[id].RegionIds[(int)Position.Center]],roundsToGo,aiPersonality))/requiredAmount;
                     double newObjects = player.LandscapeObjects[(int) ressourceType] + 2.0*IXSBaseAI.aiParameters[aiPersonality,28]*IXSBaseAI.averageObjectsPerTile[(int) ressourceType]*roundsToGo; // predict that we'll pick up 2 new objects per turn, adjustable with aiParameter
                     score += pointsPerObject*newObjects;
                 }
@@ -985,9 +985,9 @@ namespace garvoVo.Logic.IXS.AI
                         score += size*CumulativeBrochsScoring(player) + BROCHS_POINTS_PER_ROUND*i;
                         break;
                     case 5:
-                        int cas = player.LandscapeObjects[(int)LandscapeObjectType.Cask];
-                        int lighthouses = player.LandscapeObjects[(int)LandscapeObjectType.LightHouse];
-                        int brochs = player.LandscapeObjects[(int)LandscapeObjectType.Brochs];
+                        int cas = player.LandscapeObjects[(int)LandscapeObjectType.Farm];
+                        int lighthouses = player.LandscapeObjects[(int)LandscapeObjectType.Lighthouse];
+                        int brochs = player.LandscapeObjects[(int)LandscapeObjectType.Broch];
                         int min3 = Math.Min(cas,Math.Min(lighthouses,brochs));
                         int max3 = Math.Max(cas, Math.Max(lighthouses, brochs));
                         int med3 = cas+lighthouses+brochs - min3 - max3;
@@ -1037,7 +1037,7 @@ namespace garvoVo.Logic.IXS.AI
                         foreach (var player_kvp in player.Regions)
                         {
                             Region region = player_kvp.Value;
-                            if (region.LandscapeType != LandscapeType.Farm) continue;
+                            if (region.LandscapeType != LandscapeType.Mountain) continue;
                             foreach (int numTurns in dict[type])
                                 score += 2.0 * IXSBaseAI.WeightedCompletedRegionSize(gameCopy, region, numTurns, aiPersonality);
                         }

@@ -633,13 +633,13 @@ namespace garvoVo.Logic.IXS.Controller {
       }
       // check right
       neighborindex = player.Tiles[location + 1];
-      orientedside = 6 - tile.Orientation & 3;
+      orientedside = 7 - tile.Orientation & 3;
       if ( ( neighborindex != 255 ) && ( game.LandscapeTiles[neighborindex].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
         return true;
       }
       // check bottom
       neighborindex = player.Tiles[location + 37];
-      orientedside = 7 - tile.Orientation & 3;
+      orientedside = 6 - tile.Orientation & 3;
       if ( ( neighborindex != 255 ) && ( game.LandscapeTiles[neighborindex].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
         return true;
       }

@@ -5,6 +5,7 @@ using garvoVo.BaseLogic.BaseController;
 using garvoVo.Logic.IXS.Model;
 using garvoVo.Logic.IXS.Model.Actions;
 using garvoVo.Logic.IXS.Model.Preconditions;
+using garvoVo.Logic.IXS.Tools;
 
 namespace garvoVo.Logic.IXS.Controller
 {
@@ -1297,7 +1298,7 @@ namespace garvoVo.Logic.IXS.Controller
         private static void ExecutePlaceTileAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
             var tile = (PlaceTileAction)action;
-            TileController.PlacePiece(game, activeplayer, tile.TileId, tile.XPos, tile.YPos, tile.Orientation);
+            TileController.PlacePiece(game, activeplayer, tile.TileId, tile.XPos, tile.YPos, tile.Orientation, false);
             //Add the undo after the tile has been placed to prevent stalling of undone regions
             //Add undo each action has two parts. Place tile and mark undo spot
             game.UndoActions.Insert(0, new UndoMarkerAction());
@@ -1755,7 +1756,7 @@ namespace garvoVo.Logic.IXS.Controller
             {
                 foreach (PreconditionBase verify in action.Preconditions)
                 {
-                    if (PreconditionController.EvaluatePrecondition(verify, game, activeplayer) == false)
+                    if (PreconditionController.EvaluatePrecondition(verify, game, activeplayer, false) == false)
                     {
                         DoFollowupAction(new OptionalAction(), game, activeplayer, messageManager);
                         return;

@@ -1,0 +1,15 @@
+using System;
+
+namespace garvoVo.Logic.IXS.Model.Actions
+{
+    [Serializable]
+    public class EarnScoreForCattleOnCastleRoadAction : IXSActionBase
+    {
+        public float OldScore { get; set; }
+
+        public EarnScoreForCattleOnCastleRoadAction()
+        {
+            Type = ActionType.EarnScoreForCattleOnCastleRoad;
+        }
+    }
+}

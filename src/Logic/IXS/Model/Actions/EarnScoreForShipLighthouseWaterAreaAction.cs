@@ -1,0 +1,15 @@
+using System;
+
+namespace garvoVo.Logic.IXS.Model.Actions
+{
+    [Serializable]
+    public class EarnScoreForShipLighthouseWaterAreaAction : IXSActionBase
+    {
+        public float OldScore { get; set; }
+
+        public EarnScoreForShipLighthouseWaterAreaAction()
+        {
+            Type = ActionType.EarnScoreForShipLighthouseWaterArea;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+namespace garvoVo.Logic.IXS.Model.Actions
+{
+    [Serializable]
+    public class PricePhaseResolveAction : IXSActionBase
+    {
+        public Dictionary<Guid, int> OldGolds { get; set; }
+        public List<int> RemovedTiles { get; set; }
+
+        public PricePhaseResolveAction()
+        {
+            Type = ActionType.PricePhaseResolve;
+        }
+    }
+}

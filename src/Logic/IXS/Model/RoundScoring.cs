@@ -1,0 +1,13 @@
+using System;
+using garvoVo.Logic.IXS.Model.Actions;
+
+namespace garvoVo.Logic.IXS.Model
+{
+    [Serializable]
+    public class RoundScoring
+    {
+        public int Id { get; set; }
+        public int Index { get; set; }
+        public IXSActionBase Action { get; set; }
+    }
+}

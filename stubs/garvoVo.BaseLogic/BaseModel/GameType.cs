@@ -1,0 +1,10 @@
+// Stand-in for the maker's garvoVo framework, which can't be had: only what the IXS logic uses.
+
+namespace garvoVo.BaseLogic.BaseModel
+{
+    public enum GameType
+    {
+        AI = 0,
+        IXS = 1
+    }
+}

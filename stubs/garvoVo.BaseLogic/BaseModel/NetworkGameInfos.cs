@@ -1,0 +1,12 @@
+// Stand-in for the maker's garvoVo framework, which can't be had: only what the IXS logic uses.
+
+using System;
+
+namespace garvoVo.BaseLogic.BaseModel
+{
+    [Serializable]
+    public class NetworkGameInfos
+    {
+        public IAdditionalGameData AdditionalGameData { get; set; }
+    }
+}
