@@ -276,6 +276,7 @@ namespace garvoVo.Logic.IXS.AI
                 timeDone = false;
                 gameOriginal = new Game(game);
                 gameCopy = new Game(gameOriginal);
+                gameCopy.MetaGameInfos.GameType = garvoVo.BaseLogic.BaseModel.GameType.AI; // a copy otherwise asks no other player to build
                 if (gameCopy.GamePhase == GamePhase.SetPricePhase)
                     ClearHiddenInformation(gameCopy);
                 if (playerId != gameCopy.AwaitingInputFromPlayers[0])
