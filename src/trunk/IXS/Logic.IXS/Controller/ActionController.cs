@@ -1682,6 +1682,7 @@ namespace garvoVo.Logic.IXS.Controller
         {
             var setPriceAction = (SetTileValuesAction)action;
 
+            activeplayer.TilePrices.Clear();
             game.AwaitingEndTurnFromPlayers.Remove(activeplayer.Id);
             game.AwaitingInputFromPlayers.Insert(0, activeplayer.Id);
             DoFollowupUndo(game, activeplayer, messageManager);
@@ -1722,6 +1723,7 @@ namespace garvoVo.Logic.IXS.Controller
                         throw new Exception("Cannot have 2 axes");
                     }
                     axeSet = true;
+                    continue;
                 }
                 else if (price <= 0)
                 {
