@@ -82,7 +82,7 @@ namespace Skirmish
             return 0;
         }
 
-        private static IIXSAI CreateAi(string name, Game game)
+        public static IIXSAI CreateAi(string name, Game game)
         {
             switch (name)
             {

@@ -11,23 +11,18 @@ using Xunit;
 
 namespace garvoVo.Logic.IXS.Tests
 {
+    // Stops the game once the second round's income is paid.
+    public class FirstRoundOnly : AIMessageManager, IIXSMessageManager
+    {
+        void IIXSMessageManager.DisplayIncome(Guid playerId, int totalincome, int newgold)
+        {
+            if (game.CurrentRoundIndex == 1)
+                RequestAIStopContinuing();
+        }
+    }
+
     public class AiTests
     {
-        private static IIXSAI CreateAi(string name, Game game)
-        {
-            switch (name)
-            {
-                case "random":
-                    return new IXSRandomAI();
-                case "test":
-                    return new IXSTestAI();
-                case "easy":
-                    return new IXSEasyAI(game, 0);
-                default:
-                    return new IXSHardAI(game);
-            }
-        }
-
         [Theory]
         [InlineData("random", 2, false)]
         [InlineData("random", 5, true)]
@@ -35,16 +30,27 @@ namespace garvoVo.Logic.IXS.Tests
         [InlineData("test", 5, false)]
         [InlineData("easy", 2, false)]
         [InlineData("easy", 5, true)]
-        [InlineData("hard", 2, true)]
-        [InlineData("hard", 5, false)]
         public void Ai_PlaysAStartedGameToItsEnd(string name, int players, bool async)
         {
-            Game game = TestGames.PlayedWith(g => CreateAi(name, g), players, 3, async);
+            Game game = TestGames.PlayedWith(g => Program.CreateAi(name, g), players, 3, async, new AIMessageManager());
 
             Assert.True(game.MetaGameInfos.GameEnded);
             Assert.Equal(game.Rounds.Count, game.RoundStats.Count);
             Assert.Contains(game.MetaGameInfos.WinnerId, game.PlayerGuidsSorted);
             Assert.Equal(players, game.MetaGameInfos.PlayerIdRankDictionary.Count);
+        }
+
+        // The hard AI thinks up to 10 s a move: it plays the first round only.
+        [Theory]
+        [InlineData(2, true)]
+        [InlineData(5, false)]
+        public void HardAi_PlaysAStartedGameThroughItsFirstRound(int players, bool async)
+        {
+            Game game = TestGames.PlayedWith(g => new IXSHardAI(g), players, 3, async, new FirstRoundOnly());
+
+            Assert.Equal(1, game.CurrentRoundIndex);
+            Assert.Equal(GamePhase.SetPricePhase, game.GamePhase);
+            Assert.Equal(players, game.RoundStats[0].PlayerScores.Count);
         }
 
         [Theory]
@@ -61,7 +67,7 @@ namespace garvoVo.Logic.IXS.Tests
                 foreach (Player player in game.Players.Values)
                 {
                     player.IsAI = true;
-                    messageManager.Seats[player.Id] = player.Id == game.PlayerGuidsSorted[seat] ? CreateAi(name, game) : new IXSRandomAI();
+                    messageManager.Seats[player.Id] = player.Id == game.PlayerGuidsSorted[seat] ? Program.CreateAi(name, game) : new IXSRandomAI();
                 }
                 new GameLogicController().StartGame(game, messageManager);
                 if (game.MetaGameInfos.WinnerId == game.PlayerGuidsSorted[seat])

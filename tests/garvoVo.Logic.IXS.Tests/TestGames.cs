@@ -67,12 +67,14 @@ namespace garvoVo.Logic.IXS.Tests
             }
         }
 
-        public static Game PlayedWith(Func<Game, IIXSAI> ai, int players, int seed, bool async = false)
+        public static Game PlayedWith(Func<Game, IIXSAI> ai, int players, int seed, bool async, AIMessageManager messageManager)
         {
             Game game = Create(players, seed, null, GameType.AI, async);
             foreach (Player player in game.Players.Values)
                 player.IsAI = true;
-            new GameLogicController().StartGame(game, new AIMessageManager { game = game, Ai = ai(game) });
+            messageManager.game = game;
+            messageManager.Ai = ai(game);
+            new GameLogicController().StartGame(game, messageManager);
             return game;
         }
     }
