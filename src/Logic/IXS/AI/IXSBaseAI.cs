@@ -271,7 +271,7 @@ namespace garvoVo.Logic.IXS.AI
                     if (!touched.Contains(region))
                         touched.Add(region);
                 }
-                LandscapeType landscapeType = tile.LandscapeTypes[tile.RegionIds.ToList().IndexOf(group)];
+                LandscapeType landscapeType = tile.LandscapeTypes[Array.IndexOf(tile.RegionIds, group)];
                 int openAfter = touched.Sum(region => region.OpenEdges) - touching + open;
                 value += RegionScore(game, player, landscapeType, 1 + touched.Sum(region => region.TileIds.Count), openAfter, objects, touched, scorings, personality);
             }
