@@ -188,6 +188,26 @@ namespace garvoVo.Logic.IXS.Tests
             Assert.Equal(points, GameComponentCreator.GetScore(scoringTileId, TestGames.Seat(game, 0), game));
         }
 
+        // A line of three built from the bottom: tile 0 below the castle, then tile 3 above it, so the walk starts at the top.
+        // The hard AI's value for a pair (0.5) must not be added for it.
+        [Fact]
+        public void VerticalLines_AreWalkedDownToTheBottomTile()
+        {
+            Game game = TestGames.Started(2, 1, new List<int> { 1, 0, 2, 3 });
+            TestGames.SetCheapPrices(game);
+            TestGames.EveryonePasses(game);
+            Player player = TestGames.Seat(game, 0);
+            player.TilesToPlace = new List<int> { 0, 3 };
+            GameLogicController.RequestPlaceTile(game, player.Id, Quiet, 0, 18, 19, 2);
+            GameLogicController.RequestPlaceTile(game, player.Id, Quiet, 3, 18, 17, 0);
+            TestGames.PlaceAnywhere(game, game.PlayerGuidsSorted[1]);
+            foreach (Guid id in game.PlayerGuidsSorted)
+                GameLogicController.RequestEndTurn(game, id, Quiet);
+
+            Assert.Equal(3, GameComponentCreator.GetScore(13, player, game));
+            Assert.Equal(3, ActionController.GetScoreForVerticalLines(game, player, null, 0.5));
+        }
+
         [Fact]
         public void LastRound_ScoresScrollsAndGoldThenRanksTheWinner()
         {

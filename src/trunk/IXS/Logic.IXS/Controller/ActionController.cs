@@ -768,7 +768,7 @@ namespace garvoVo.Logic.IXS.Controller
                 tilesconnected.Add(player.Tiles[belowtileposition]);
             }
 
-            VisitUpTile(player.Tiles[belowtileposition], ref tileamount, tilestovisit, tilesconnected, player, game);
+            VisitDownTile(player.Tiles[belowtileposition], ref tileamount, tilestovisit, tilesconnected, player, game);
         }
 
         private static void ExecuteEarnScorePerBrochsOnMountainsAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
