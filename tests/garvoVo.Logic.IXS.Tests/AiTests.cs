@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using garvoVo.BaseLogic.BaseModel;
 using garvoVo.Logic.IXS.AI;
 using garvoVo.Logic.IXS.Controller;
@@ -51,6 +52,21 @@ namespace garvoVo.Logic.IXS.Tests
             Assert.Equal(1, game.CurrentRoundIndex);
             Assert.Equal(GamePhase.SetPricePhase, game.GamePhase);
             Assert.Equal(players, game.RoundStats[0].PlayerScores.Count);
+        }
+
+        // With 4 gold a player has 18 legal price settings, fewer than the 30 that the search narrows its choices to.
+        [Fact]
+        public void HardAi_SimultaneousPricingEndsWhenFewPricesAreLegal()
+        {
+            Game game = TestGames.Started(2, 4);
+            Player player = TestGames.Seat(game, 0);
+            player.Gold = 4;
+            var ai = new IXSHardAI(game);
+            var messageManager = new AIMessageManager { game = game, Ai = ai };
+
+            Assert.True(Task.Run(() => ai.SimultaneousMonteCarlo(game, messageManager, player.Id)).Wait(TimeSpan.FromSeconds(60)));
+            Assert.Equal(1, player.TilePrices.Count(price => price == -1));
+            Assert.True(player.TilePrices.Sum() + 1 <= player.Gold);
         }
 
         [Theory]

@@ -731,6 +731,7 @@ namespace garvoVo.Logic.IXS.AI
                     if (allPricingChoices.Count < 30)
                     {
                         allPricingChoices = IXSBaseAI.GetAllSetPricePhaseChoices(gameCopy, playerId);
+                        tooGood = allPricingChoices.Count >= 30; // fewer legal choices than that: keep them all
                         maxChange = 999;
                         for (int i = 0; i < 3; i++)
                             idealIncreases[i] /= 2;
