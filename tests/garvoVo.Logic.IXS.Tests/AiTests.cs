@@ -56,15 +56,16 @@ namespace garvoVo.Logic.IXS.Tests
 
         // With 4 gold a player has 18 legal price settings, fewer than the 30 that the search narrows its choices to.
         [Fact]
-        public void HardAi_SimultaneousPricingEndsWhenFewPricesAreLegal()
+        public async Task HardAi_SimultaneousPricingEndsWhenFewPricesAreLegal()
         {
             Game game = TestGames.Started(2, 4);
             Player player = TestGames.Seat(game, 0);
             player.Gold = 4;
             var ai = new IXSHardAI(game);
             var messageManager = new AIMessageManager { game = game, Ai = ai };
+            Task search = Task.Run(() => ai.SimultaneousMonteCarlo(game, messageManager, player.Id));
 
-            Assert.True(Task.Run(() => ai.SimultaneousMonteCarlo(game, messageManager, player.Id)).Wait(TimeSpan.FromSeconds(60)));
+            Assert.Same(search, await Task.WhenAny(search, Task.Delay(TimeSpan.FromSeconds(60))));
             Assert.Equal(1, player.TilePrices.Count(price => price == -1));
             Assert.True(player.TilePrices.Sum() + 1 <= player.Gold);
         }
