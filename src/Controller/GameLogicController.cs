@@ -20,20 +20,20 @@ namespace garvoVo.Logic.IXS.Controller
         {
             if(gd.SortedPlayerNamePairs.Count < 2)
                 throw new Exception("you need at least 2 players for IXS");
-            var g = (IXSAdditionalData)gd.AdditionalGameData;
-            var ga = CreateNewGame(gd.GameType, gd.GameId, gd.TurnTimeInMinutes, gd.SortedPlayerNamePairs, g.Wanderer, g.ScoringTiles, g.RandomSeed, g.AsyncAIPriceing, g.AsyncAIConstruction, false);
-            ga.NetworkGameInfos = new NetworkGameInfos { AdditionalGameData = g };
+            var additionalData = (IXSAdditionalData)gd.AdditionalGameData;
+            var game = CreateNewGame(gd.GameType, gd.GameId, gd.TurnTimeInMinutes, gd.SortedPlayerNamePairs, additionalData.Wanderer, additionalData.ScoringTiles, additionalData.RandomSeed, additionalData.AsyncAIPriceing, additionalData.AsyncAIConstruction, false);
+            game.NetworkGameInfos = new NetworkGameInfos { AdditionalGameData = additionalData };
             foreach (var playerIdNamePic in gd.SortedPlayerNamePairs)
             {
-                ga.Players[playerIdNamePic.Id].ImageUrl = playerIdNamePic.ImageUrl;
+                game.Players[playerIdNamePic.Id].ImageUrl = playerIdNamePic.ImageUrl;
             }
-            return ga;
+            return game;
         }
 
         public override IAdditionalGameData GetAdditionalGameData(Game game)
         {
-            var s = (IXSAdditionalData)game.NetworkGameInfos.AdditionalGameData;
-            return new IXSAdditionalData() {Wanderer = s.Wanderer, ScoringTiles = s.ScoringTiles, AsyncAIConstruction = s.AsyncAIConstruction, AsyncAIPriceing = s.AsyncAIPriceing};
+            var additionalData = (IXSAdditionalData)game.NetworkGameInfos.AdditionalGameData;
+            return new IXSAdditionalData() {Wanderer = additionalData.Wanderer, ScoringTiles = additionalData.ScoringTiles, AsyncAIConstruction = additionalData.AsyncAIConstruction, AsyncAIPriceing = additionalData.AsyncAIPriceing};
         }
 
         public override Dictionary<Guid, int> GetCurrentGamePosition(Game game)
@@ -45,7 +45,7 @@ namespace garvoVo.Logic.IXS.Controller
         {
             foreach (var ai in Ais)
             {
-                AITakeOver(game, ai, (IIXSMessageManager) (object)mm);
+                AITakeOver(game, ai, (IIXSMessageManager)mm);
             }
         }
 
@@ -58,14 +58,14 @@ namespace garvoVo.Logic.IXS.Controller
                 TurnTimeHelper.SetPlayerTimeQuota(game, playerId);
             }
 
-            ActionController.CheckAndExecuteAction(new StartGameAction(), game, game.Players[game.PlayerGuidsSorted[0]], (IIXSMessageManager) (object)messageManager);
+            ActionController.CheckAndExecuteAction(new StartGameAction(), game, game.Players[game.PlayerGuidsSorted[0]], (IIXSMessageManager)messageManager);
         }
 
         public static Game CreateNewGame(GameType gameType, Guid gameId, int turnTimeInMinutes, List<PlayerIdNamePic> sortedPlayerNamePairs, bool wanderer, List<int> scoringtiles, bool asyncaipricing, bool asyncaiconstruction)
         {
-            var Ticks =
+            var randSeed =
                     (int)((DateTime.Now.Ticks - DateTime.Today.Ticks) / TimeSpan.TicksPerMillisecond);
-            return CreateNewGame(gameType, gameId, turnTimeInMinutes, sortedPlayerNamePairs, wanderer, scoringtiles, Ticks, asyncaipricing, asyncaiconstruction, false);
+            return CreateNewGame(gameType, gameId, turnTimeInMinutes, sortedPlayerNamePairs, wanderer, scoringtiles, randSeed, asyncaipricing, asyncaiconstruction, false);
         }
         public static Game CreateNewGame(GameType gameType, Guid gameId, int turnTimeInMinutes, List<PlayerIdNamePic> sortedPlayerNamePairs, bool wanderer, List<int> scoringtiles, int randSeed, bool asyncaipricing, bool asyncaiconstruction,  bool randomizeScoringTileOrder = false)
         {
@@ -242,22 +242,22 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static Dictionary<Guid, int> CalculateEloPosition(List<KeyValuePair<Guid, float>> points)
         {
-            var p = new Dictionary<Guid, int>();
-            var c = 0;
-            var summ_Before = points.First().Value;
+            var ranks = new Dictionary<Guid, int>();
+            var rank = 0;
+            var previousPoints = points.First().Value;
 
             foreach (var pair in points)
             {
-                if (pair.Value > summ_Before)
+                if (pair.Value > previousPoints)
                 {
-                    c++;
+                    rank++;
                 }
 
-                summ_Before = pair.Value;
-                p[pair.Key] = c;
+                previousPoints = pair.Value;
+                ranks[pair.Key] = rank;
             }
 
-            return p;
+            return ranks;
         }
 
         public static void RequestUndo(Game game)
@@ -375,25 +375,24 @@ namespace garvoVo.Logic.IXS.Controller
         public override garvoVo.BaseLogic.Tools.TypeSwitch CreateServerEndTurnTypeSwitch<TMessageManager>(Game game,
                                                                         Guid garvoVoAccountId, TMessageManager msgman)
         {
-            var realGame = game;
-            var messageManager = (IIXSMessageManager)(object)msgman;
+            var messageManager = (IIXSMessageManager)msgman;
             return new garvoVo.BaseLogic.Tools.TypeSwitch()
                 .Case<RequestCompletePlacementSignal>(step =>
                 {
-                    RequestPlaceTile(realGame, garvoVoAccountId, messageManager, step.TileId, step.XPos, step.YPos,
+                    RequestPlaceTile(game, garvoVoAccountId, messageManager, step.TileId, step.XPos, step.YPos,
                                      step.Orientation);
 
                     messageManager.RequestPlaceTile(garvoVoAccountId, step.TileId, step.XPos, step.YPos, step.Orientation);
                 })
                 .Case<RequestPurchaseSignal>(step =>
                 {
-                    RequestPurchase(realGame, garvoVoAccountId, messageManager, step.FromplayerId, step.PieceId);
+                    RequestPurchase(game, garvoVoAccountId, messageManager, step.FromplayerId, step.PieceId);
 
                     messageManager.RequestPurchase(garvoVoAccountId, step.FromplayerId, step.PieceId);
                 })
                 .Case<RequestSetPriceSignal>(step =>
                 {
-                    RequestSetPrice(realGame, garvoVoAccountId, messageManager, step.Prices);
+                    RequestSetPrice(game, garvoVoAccountId, messageManager, step.Prices);
 
                     messageManager.RequestSetPrice(garvoVoAccountId, step.Prices);
                 });
@@ -401,7 +400,7 @@ namespace garvoVo.Logic.IXS.Controller
 
         public override void ServerEndTurn<TMessageManager>(Game game, Guid playerId, TMessageManager messageManager)
         {
-            RequestEndTurn(game, playerId, (IIXSMessageManager)(object)messageManager);
+            RequestEndTurn(game, playerId, (IIXSMessageManager)messageManager);
         }
     }
 }

@@ -41,14 +41,11 @@ namespace garvoVo.Logic.IXS.Controller
         private static bool EvaluateCanAffordPricePrecondition(PreconditionBase precondition, Game game,
                                                                Player activePlayer)
         {
-            var cap = (CanAffordPricePrecondition)precondition;
             throw new NotImplementedException();
         }
 
         private static bool EvaluateCanPlaceTilePrecondition(PreconditionBase precondition, Game game, Player activePlayer)
         {
-            var cptp = (CanPlaceTilePrecondition)precondition;
-
             throw new NotImplementedException();
         }
     }
