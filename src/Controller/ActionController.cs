@@ -55,7 +55,7 @@ namespace garvoVo.Logic.IXS.Controller
                 player.WhiskyIncome = resolveAction.OldWhiskyIncome[playerId];
                 player.WhiskyTiles = new List<int>(resolveAction.OldWhiskyTiles[playerId]);
                 player.TilePlacementOrders = new List<KeyValuePair<int, byte>>(resolveAction.OldPlacementOrders[playerId]);
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)LandscapeObjectType.COUNT; i++)
                 {
                     player.LandscapeObjects[i] = resolveAction.OldLandscapeObjects[playerId][i];
                 }
@@ -122,8 +122,8 @@ namespace garvoVo.Logic.IXS.Controller
         }
         private static void UndoEarnScoreForAnimalsNextToFarmsAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            EarnScoreForAnimalsNextToFarmsAction earnScorePerRegionMineralAction = (EarnScoreForAnimalsNextToFarmsAction)action;
-            activeplayer.Score = earnScorePerRegionMineralAction.OldScore;
+            EarnScoreForAnimalsNextToFarmsAction scoringAction = (EarnScoreForAnimalsNextToFarmsAction)action;
+            activeplayer.Score = scoringAction.OldScore;
 
             DoFollowupUndo(game, activeplayer, messageManager);
         }
@@ -207,9 +207,9 @@ namespace garvoVo.Logic.IXS.Controller
         }
         public static void ExecuteEarnScoreForAnimalsNextToFarmsAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var castleAction = (EarnScoreForAnimalsNextToFarmsAction)action;
+            var scoringAction = (EarnScoreForAnimalsNextToFarmsAction)action;
             var touchingTiles = new List<int>();
-            castleAction.OldScore = activeplayer.Score;
+            scoringAction.OldScore = activeplayer.Score;
             int earnScore = GetScoreForAnimalsNextToFarms(activeplayer, game, touchingTiles);
             if (earnScore > 0)
             {
@@ -217,11 +217,11 @@ namespace garvoVo.Logic.IXS.Controller
                 messageManager.DisplayFarmAnimalScoring(activeplayer.Id, earnScore, touchingTiles);
             }
             //Add undo
-            game.UndoActions.Insert(0, castleAction);
+            game.UndoActions.Insert(0, scoringAction);
             DoFollowupAction(action, game, activeplayer, messageManager);
         }
 
-        public static int GetScoreForAnimalsNextToFarms(Player activeplayer, Game game, List<int> fieldindexes)
+        public static int GetScoreForAnimalsNextToFarms(Player activeplayer, Game game, List<int> touchingTiles)
         {
             int earnScore = 0;
             foreach (int tileId in activeplayer.TileList)
@@ -231,8 +231,8 @@ namespace garvoVo.Logic.IXS.Controller
                 if (amount != 0 && AnyFarmsNearby(game, activeplayer, (game.LandscapeTiles[tileId].Coordinate.Y * 37 + game.LandscapeTiles[tileId].Coordinate.X)))
                 {
                     earnScore += amount;
-                    if (fieldindexes != null)
-                        fieldindexes.Add(tileId);
+                    if (touchingTiles != null)
+                        touchingTiles.Add(tileId);
                 }
             }
             return earnScore;
@@ -240,8 +240,8 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoEarnScoreForBrochFarmLighthouseSetAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var castleAction = (EarnScoreForBrochFarmLighthouseSetAction)action;
-            activeplayer.Score = castleAction.OldScore;
+            var scoringAction = (EarnScoreForBrochFarmLighthouseSetAction)action;
+            activeplayer.Score = scoringAction.OldScore;
 
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
@@ -249,8 +249,8 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void ExecuteEarnScoreForBrochFarmLighthouseSetAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var castleAction = (EarnScoreForBrochFarmLighthouseSetAction)action;
-            castleAction.OldScore = activeplayer.Score;
+            var scoringAction = (EarnScoreForBrochFarmLighthouseSetAction)action;
+            scoringAction.OldScore = activeplayer.Score;
             int earnScore = GetScoreForForBrochFarmLighthouseSet(activeplayer);
 
             if (earnScore > 0)
@@ -260,13 +260,13 @@ namespace garvoVo.Logic.IXS.Controller
             }
 
             //Add undo
-            game.UndoActions.Insert(0, castleAction);
+            game.UndoActions.Insert(0, scoringAction);
             DoFollowupAction(action, game, activeplayer, messageManager);
         }
 
         public static int GetScoreForForBrochFarmLighthouseSet(Player player)
         {
-            return Math.Min(Math.Min(player.LandscapeObjects[4], player.LandscapeObjects[5]), player.LandscapeObjects[6]) * 5;
+            return Math.Min(Math.Min(player.LandscapeObjects[(int)LandscapeObjectType.Broch], player.LandscapeObjects[(int)LandscapeObjectType.Farm]), player.LandscapeObjects[(int)LandscapeObjectType.Lighthouse]) * 5;
         }
 
         private static void UndoGoldToScoreEndgameAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
@@ -298,8 +298,8 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoEarnScorePerBrochsOnMountainsAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var earnScorePerRegionMineralAction = (EarnScorePerBrochsOnMountainsAction)action;
-            activeplayer.Score = earnScorePerRegionMineralAction.OldScore;
+            var scoringAction = (EarnScorePerBrochsOnMountainsAction)action;
+            activeplayer.Score = scoringAction.OldScore;
 
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
@@ -307,8 +307,8 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoEarnScoreForVerticalLinesAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var earnScorePerRegionMineralAction = (EarnScoreForVerticalLinesAction)action;
-            activeplayer.Score = earnScorePerRegionMineralAction.OldScore;
+            var scoringAction = (EarnScoreForVerticalLinesAction)action;
+            activeplayer.Score = scoringAction.OldScore;
 
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
@@ -325,16 +325,16 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoEarnScoreForMostRessourcesAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var earnRegionMineralAction = (EarnScoreForMostRessourcesAction)action;
-            activeplayer.Score = earnRegionMineralAction.OldScore;
+            var scoringAction = (EarnScoreForMostRessourcesAction)action;
+            activeplayer.Score = scoringAction.OldScore;
 
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
         }
         private static void UndoEarnScoreForMostIncomeAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var earnRegionMineralAction = (EarnScoreForMostIncomeAction)action;
-            activeplayer.Score = earnRegionMineralAction.OldScore;
+            var scoringAction = (EarnScoreForMostIncomeAction)action;
+            activeplayer.Score = scoringAction.OldScore;
 
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
@@ -474,9 +474,7 @@ namespace garvoVo.Logic.IXS.Controller
         public static int GetScoreForCompleteRegion(Player player, int regionminsize, LandscapeType regiontype, int scoreperregion)
         {
             //Count completed regions
-            List<Region> regions = GetCompletedRegions(player, regionminsize, regiontype);
-
-            return regions.Count * scoreperregion;
+            return GetCompletedRegions(player, regionminsize, regiontype).Count * scoreperregion;
         }
 
         private static void ExecuteEarnScoreForCompletedRegionAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
@@ -484,11 +482,9 @@ namespace garvoVo.Logic.IXS.Controller
             var scorePerRegionAction = (EarnScoreForCompletedRegionAction)action;
 
             scorePerRegionAction.OldScore = activeplayer.Score;
-            int regionminsize = scorePerRegionAction.MinSize;
 
-            LandscapeType regiontype = scorePerRegionAction.LandscapeType;
             int scoretogain = scorePerRegionAction.Score;
-            List<Region> completedregions = GetCompletedRegions(activeplayer, regionminsize, regiontype);
+            List<Region> completedregions = GetCompletedRegions(activeplayer, scorePerRegionAction.MinSize, scorePerRegionAction.LandscapeType);
             if (completedregions.Count == 0)
             {
                 DoFollowupAction(action, game, activeplayer, messageManager);
@@ -622,8 +618,8 @@ namespace garvoVo.Logic.IXS.Controller
         public static int GetScoreForMostRessources(Player activeplayer, LandscapeObjectType resourceType, Game game, IIXSMessageManager messageManager)
         {
             var playerArray = game.Players.Values.OrderByDescending(player => player.LandscapeObjects[(int)resourceType]).ToList();
-            int highestWhisky = playerArray[0].LandscapeObjects[(int)resourceType];
-            int secondWhisky = playerArray[1].LandscapeObjects[(int)resourceType];
+            int highestAmount = playerArray[0].LandscapeObjects[(int)resourceType];
+            int secondAmount = playerArray[1].LandscapeObjects[(int)resourceType];
             bool sortOutEarlyWinner = playerArray[0].LandscapeObjects[(int)resourceType] != playerArray[1].LandscapeObjects[(int)resourceType];
 
             int earnScore = 0;
@@ -633,7 +629,7 @@ namespace garvoVo.Logic.IXS.Controller
                 {
                     if (playerArray[i].LandscapeObjects[(int)resourceType] != 0)
                     {
-                        if (playerArray[i].LandscapeObjects[(int)resourceType] == highestWhisky)
+                        if (playerArray[i].LandscapeObjects[(int)resourceType] == highestAmount)
                         {
                             if (messageManager != null)
                             {
@@ -641,7 +637,7 @@ namespace garvoVo.Logic.IXS.Controller
                             }
                             earnScore += 5;
                         }
-                        else if (sortOutEarlyWinner && playerArray[i].LandscapeObjects[(int)resourceType] == secondWhisky)
+                        else if (sortOutEarlyWinner && playerArray[i].LandscapeObjects[(int)resourceType] == secondAmount)
                         {
                             if (messageManager != null)
                             {
@@ -673,7 +669,7 @@ namespace garvoVo.Logic.IXS.Controller
             int earnScore = 0;
             foreach (var region in activeplayer.Regions.Values)
             {
-                if (region.LandscapeType == LandscapeType.Water && region.LandscapeObjects[2] != 0 && region.LandscapeObjects[6] != 0)
+                if (region.LandscapeType == LandscapeType.Water && region.LandscapeObjects[(int)LandscapeObjectType.Ship] != 0 && region.LandscapeObjects[(int)LandscapeObjectType.Lighthouse] != 0)
                 {
                     earnScore += 3;
                     if (messageManager != null)
@@ -702,12 +698,12 @@ namespace garvoVo.Logic.IXS.Controller
         {
             double earnScore = 0;
             var tilestovisit = new List<int>(activeplayer.TileList);
-            var tilesAlreadyExamined = new List<int>();
+            var scoredColumns = new List<int>();
             while (tilestovisit.Count > 0)
             {
                 int currentTileId = tilestovisit[tilestovisit.Count - 1];
                 tilestovisit.RemoveAt(tilestovisit.Count - 1);
-                if (tilesAlreadyExamined.Contains(game.LandscapeTiles[currentTileId].Coordinate.X))
+                if (scoredColumns.Contains(game.LandscapeTiles[currentTileId].Coordinate.X))
                     continue;
 
                 //Check up and down.
@@ -722,7 +718,7 @@ namespace garvoVo.Logic.IXS.Controller
 
                 if (tileAmount > 2)
                 {
-                    tilesAlreadyExamined.Add(game.LandscapeTiles[currentTileId].Coordinate.X);
+                    scoredColumns.Add(game.LandscapeTiles[currentTileId].Coordinate.X);
                     earnScore += 3;
                     if (messageManager != null)
                     {
@@ -789,12 +785,12 @@ namespace garvoVo.Logic.IXS.Controller
             int earnScore = 0;
             foreach (Region region in player.Regions.Values)
             {
-                if (region.LandscapeType == LandscapeType.Mountain && region.LandscapeObjects[4] != 0)
+                if (region.LandscapeType == LandscapeType.Mountain && region.LandscapeObjects[(int)LandscapeObjectType.Broch] != 0)
                 {
                     int amount = 1;
-                    if (region.LandscapeObjects[4] == 2)
+                    if (region.LandscapeObjects[(int)LandscapeObjectType.Broch] == 2)
                         amount = 3;
-                    if (region.LandscapeObjects[4] > 2)
+                    if (region.LandscapeObjects[(int)LandscapeObjectType.Broch] > 2)
                         amount = 6;
 
                     if (messageManager != null)
@@ -812,10 +808,8 @@ namespace garvoVo.Logic.IXS.Controller
             var scoringAction = (EarnScorePerRessourcesAction)action;
             scoringAction.OldScore = activeplayer.Score;
             LandscapeObjectType ressourceType = scoringAction.RessourceType;
-            int requiredRessourceAmount = scoringAction.RequiredRessourceAmount;
-            int gainedScore = scoringAction.GainedScore;
             int ressourcecount = activeplayer.LandscapeObjects[(int)ressourceType];
-            int earnScore = GetScorePerRessources(ressourceType, requiredRessourceAmount, gainedScore, scoringAction.Region, activeplayer, game, scoringAction.FieldId, messageManager);
+            int earnScore = GetScorePerRessources(ressourceType, scoringAction.RequiredRessourceAmount, scoringAction.GainedScore, scoringAction.Region, activeplayer, game, scoringAction.FieldId, messageManager);
 
             activeplayer.Score += earnScore;
             messageManager.DisplayEarnScorePerRessources(activeplayer.Id, ressourceType, ressourcecount, earnScore, scoringAction.Region);
@@ -825,30 +819,30 @@ namespace garvoVo.Logic.IXS.Controller
             DoFollowupAction(action, game, activeplayer, messageManager);
         }
 
-        public static int GetScorePerRessources(LandscapeObjectType ressourcetype, int requamount, int scoregain, bool region, Player player, Game game, int fieldid, IIXSMessageManager messageManager)
+        public static int GetScorePerRessources(LandscapeObjectType ressourcetype, int requiredAmount, int scoregain, bool region, Player player, Game game, int fieldid, IIXSMessageManager messageManager)
         {
             //Double for complete region if scroll
             if (region)
             {
                 //Check if region is complete
-                if (player.Regions[game.LandscapeTiles[fieldid].RegionIds[4]].IsComplete())
+                if (player.Regions[game.LandscapeTiles[fieldid].RegionIds[(int)Position.Center]].IsComplete())
                 {
                     scoregain *= 2;
                     if (messageManager != null)
                     {
-                        messageManager.DisplayScrollScoring(player.Id, game.LandscapeTiles[fieldid].RegionIds[4], fieldid, true);
+                        messageManager.DisplayScrollScoring(player.Id, game.LandscapeTiles[fieldid].RegionIds[(int)Position.Center], fieldid, true);
                     }
                 }
                 else
                 {
                     if (messageManager != null)
                     {
-                        messageManager.DisplayScrollScoring(player.Id, game.LandscapeTiles[fieldid].RegionIds[4], fieldid, false);
+                        messageManager.DisplayScrollScoring(player.Id, game.LandscapeTiles[fieldid].RegionIds[(int)Position.Center], fieldid, false);
                     }
                 }
             }
 
-            return (player.LandscapeObjects[(int)ressourcetype] / requamount) * scoregain;
+            return (player.LandscapeObjects[(int)ressourcetype] / requiredAmount) * scoregain;
         }
 
         public static int NumSquaresOnMap(Player activeplayer, IIXSMessageManager messageManager)
@@ -885,8 +879,7 @@ namespace garvoVo.Logic.IXS.Controller
 
         public static int GetScorePerSquaresOnMap(Player activeplayer, IIXSMessageManager messageManager, int multiplicator)
         {
-            int nummeriplici = NumSquaresOnMap(activeplayer, messageManager);
-            return nummeriplici * multiplicator;
+            return NumSquaresOnMap(activeplayer, messageManager) * multiplicator;
         }
 
         private static void ExecuteEarnScorePerSquaresOnMapAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
@@ -992,8 +985,8 @@ namespace garvoVo.Logic.IXS.Controller
                 resolveAction.OldWhiskyIncome[playerId] = player.WhiskyIncome;
                 resolveAction.OldWhiskyTiles[playerId] = new List<int>(player.WhiskyTiles);
                 resolveAction.OldPlacementOrders[playerId] = new List<KeyValuePair<int, byte>>();
-                resolveAction.OldLandscapeObjects[playerId] = new int[8];
-                for (int i = 0; i < 8; i++)
+                resolveAction.OldLandscapeObjects[playerId] = new int[(int)LandscapeObjectType.COUNT];
+                for (int i = 0; i < (int)LandscapeObjectType.COUNT; i++)
                 {
                     resolveAction.OldLandscapeObjects[playerId][i] = player.LandscapeObjects[i];
                 }
@@ -1034,7 +1027,6 @@ namespace garvoVo.Logic.IXS.Controller
         }
         private static void UndoEndScoringPhaseAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var undo = (EndScoringPhaseAction)action;
             game.MetaGameInfos.GameEnded = false;
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
@@ -1042,7 +1034,6 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoEvaluateScoringCardAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var undo = (EvaluateScoringCardAction)action;
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
         }
@@ -1100,7 +1091,6 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoOptionalAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var optionalAction = (OptionalAction)action;
             throw new NotImplementedException();
         }
 
@@ -1141,12 +1131,12 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoPricePhaseResolveAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var setPriceAction = (PricePhaseResolveAction)action;
-            foreach (var gold in setPriceAction.OldGolds)
+            var resolveAction = (PricePhaseResolveAction)action;
+            foreach (var gold in resolveAction.OldGolds)
             {
                 game.Players[gold.Key].Gold = gold.Value;
             }
-            foreach (int tileToRemove in setPriceAction.RemovedTiles)
+            foreach (int tileToRemove in resolveAction.RemovedTiles)
             {
                 game.UnplacedTiles.Remove(tileToRemove);
             }
@@ -1285,24 +1275,22 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void CompleteOptionalAction(Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var optionalAction = (OptionalAction)game.RoundDescription.ActionToComplete;
             throw new NotImplementedException();
         }
 
         private static void ExecuteOptionalAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var optionalAction = (OptionalAction)action;
             throw new NotImplementedException();
         }
 
         private static void ExecutePlaceTileAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var tile = (PlaceTileAction)action;
-            TileController.PlacePiece(game, activeplayer, tile.TileId, tile.XPos, tile.YPos, tile.Orientation, false);
+            var placeAction = (PlaceTileAction)action;
+            TileController.PlacePiece(game, activeplayer, placeAction.TileId, placeAction.XPos, placeAction.YPos, placeAction.Orientation, false);
             //Add the undo after the tile has been placed to prevent stalling of undone regions
             //Add undo each action has two parts. Place tile and mark undo spot
             game.UndoActions.Insert(0, new UndoMarkerAction());
-            game.UndoActions.Insert(0, tile);
+            game.UndoActions.Insert(0, placeAction);
             //Check if this player still needs to do more or if he/she is done
             if (activeplayer.TilesToPlace.Count > 0)
             {
@@ -1388,9 +1376,9 @@ namespace garvoVo.Logic.IXS.Controller
             foreach (Guid playerId in game.PlayerOrder)
             {
                 game.RoundDescription.EnqueuedActions.Add(new ChangePlayerFocusAction() { PlayerId = playerId });
-                foreach (var scoringaction in game.Players[playerId].RoundScoringActions)
+                foreach (var roundScoringAction in game.Players[playerId].RoundScoringActions)
                 {
-                    game.RoundDescription.EnqueuedActions.Add(scoringaction);
+                    game.RoundDescription.EnqueuedActions.Add(roundScoringAction);
                 }
                 //Also add the total scroll score per player.
                 game.RoundDescription.EnqueuedActions.Add(new AddScoreToStatsAction() { OldScore = game.Players[playerId].Score, ScoringCardIndex = -1 });
@@ -1404,7 +1392,6 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoScoringPhaseAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var scoringAction = (ScoringPhaseAction)action;
             //Do followups
             DoFollowupUndo(game, activeplayer, messageManager);
         }
@@ -1431,7 +1418,6 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void UndoSetPricePhaseAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var setPriceAction = (SetPricePhaseAction)action;
             foreach (Guid playerId in game.PlayerOrder)
             {
                 Player player = game.Players[playerId];
@@ -1509,16 +1495,15 @@ namespace garvoVo.Logic.IXS.Controller
             }
         }
 
-        private static void ExecutePricePhaseResolveAction(IXSActionBase actionbefore, Game game, Player activeplayer, IIXSMessageManager messageManager)
+        private static void ExecutePricePhaseResolveAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var action = (PricePhaseResolveAction)actionbefore;
-            action.OldGolds = new Dictionary<Guid, int>();
-            action.RemovedTiles = new List<int>();
+            var resolveAction = (PricePhaseResolveAction)action;
+            resolveAction.OldGolds = new Dictionary<Guid, int>();
+            resolveAction.RemovedTiles = new List<int>();
             foreach (Guid playerId in game.PlayerOrder)
             {
                 Player player = game.Players[playerId];
-                action.OldGolds[playerId] = player.Gold;
-                int totalToPay = 0;
+                resolveAction.OldGolds[playerId] = player.Gold;
                 int removingTileIndex = -1;
                 for (int i = 0; i < player.TilePrices.Count; i++)
                 {
@@ -1528,12 +1513,11 @@ namespace garvoVo.Logic.IXS.Controller
                         removingTileIndex = i;
                         continue;
                     }
-                    totalToPay += price;
                     player.Gold -= price;
                 }
                 //Remove tile
                 game.UnplacedTiles.Add(player.AvailableTiles[removingTileIndex]);
-                action.RemovedTiles.Add(player.AvailableTiles[removingTileIndex]);
+                resolveAction.RemovedTiles.Add(player.AvailableTiles[removingTileIndex]);
                 messageManager.DisplayFocusPlayer(player.Id, game.CurrentRoundIndex, game.GamePhase);
                 messageManager.DisplaySetTilePrices(player.Id, new List<int>(player.TilePrices));
                 messageManager.DisplayDiscardedTile(playerId, player.AvailableTiles[removingTileIndex]);
@@ -1543,8 +1527,8 @@ namespace garvoVo.Logic.IXS.Controller
 
             activeplayer = game.Players[game.PlayerOrder[0]];
             //Add undo
-            game.UndoActions.Insert(0, action);
-            DoFollowupAction(action, game, activeplayer, messageManager);
+            game.UndoActions.Insert(0, resolveAction);
+            DoFollowupAction(resolveAction, game, activeplayer, messageManager);
         }
 
         private static void ExecuteContinueAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
@@ -1680,8 +1664,6 @@ namespace garvoVo.Logic.IXS.Controller
         }
         private static void UndoSetTileValuesAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var setPriceAction = (SetTileValuesAction)action;
-
             activeplayer.TilePrices.Clear();
             game.AwaitingEndTurnFromPlayers.Remove(activeplayer.Id);
             game.AwaitingInputFromPlayers.Insert(0, activeplayer.Id);
@@ -1689,7 +1671,6 @@ namespace garvoVo.Logic.IXS.Controller
         }
         private static void UndoStartGameAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var startAction = (StartGameAction)action;
             throw new Exception("Shouldn't undo start game");
         }
 
@@ -1756,9 +1737,9 @@ namespace garvoVo.Logic.IXS.Controller
         {
             if (action.Preconditions != null)
             {
-                foreach (PreconditionBase verify in action.Preconditions)
+                foreach (PreconditionBase precondition in action.Preconditions)
                 {
-                    if (PreconditionController.EvaluatePrecondition(verify, game, activeplayer, false) == false)
+                    if (PreconditionController.EvaluatePrecondition(precondition, game, activeplayer, false) == false)
                     {
                         DoFollowupAction(new OptionalAction(), game, activeplayer, messageManager);
                         return;
