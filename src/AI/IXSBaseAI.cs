@@ -255,11 +255,11 @@ namespace garvoVo.Logic.IXS.AI
                 int[] objects = group == tile.RegionIds[4] ? tile.LandscapeObjects[4].ToArray() : new int[(int)LandscapeObjectType.COUNT];
                 for (int side = 0; side < 4; side++)
                 {
-                    int local = (side - tile.Orientation + 4) % 4;
-                    if (tile.RegionIds[local] != group)
+                    int tileSide = (side - tile.Orientation + 4) % 4;
+                    if (tile.RegionIds[tileSide] != group)
                         continue;
                     for (int type = 0; type < objects.Length; type++)
-                        objects[type] += tile.LandscapeObjects[local][type];
+                        objects[type] += tile.LandscapeObjects[tileSide][type];
                     int neighborId = player.Tiles[neighborIndexes[side]];
                     if (neighborId == 255)
                     {

@@ -79,7 +79,7 @@ namespace garvoVo.Logic.IXS.AI
                 avgGold += player.Value.Gold;
             }
             avgGold /= this.gameCopy.Players.Count;
-            int purchaseTileIndex = -1;
+            int axeIndex = -1;
             double pointsPerGold = this.pointsPerGold[this.aiPersonality][this.gameCopy.CurrentRoundIndex];
             int numDiscs = 0;
             for (int i = this.gameCopy.CurrentRoundIndex; i < this.gameCopy.Rounds.Count; i++)
@@ -90,11 +90,11 @@ namespace garvoVo.Logic.IXS.AI
                 }
             }
             pointsPerGold += numDiscs * 0.1;
-            IXSBaseAI.CalculateQuickPricesAndDeltas(this.gameCopy, playerId, playerIndex, this.valueToEachPlayer, ref deltas, ref pointValue, ref purchaseTileIndex, pointsPerGold, avgGold, this.aiPersonality);
+            IXSBaseAI.CalculateQuickPricesAndDeltas(this.gameCopy, playerId, playerIndex, this.valueToEachPlayer, ref deltas, ref pointValue, ref axeIndex, pointsPerGold, avgGold, this.aiPersonality);
 
             for (int i = 0; i < 3; i++)
             {
-                if (i == purchaseTileIndex)
+                if (i == axeIndex)
                 {
                     bestPrices.Add(-1);
                 }
@@ -237,7 +237,6 @@ namespace garvoVo.Logic.IXS.AI
             Player player = game.Players[playerId];
             var actions = IXSBaseAI.GetAllConstructionPhaseChoices(this.gameCopy, playerId, tilesToPlace, false);
 
-            int playerIndex = this.gameCopy.PlayerGuidsSorted.IndexOf(playerId);
             bool remove = false;
             if (player.TilePlacementOrders.Count > 0)
             {
@@ -263,12 +262,12 @@ namespace garvoVo.Logic.IXS.AI
                 Console.WriteLine("Tile {0} at {1},{2} o{3} is worth {4}", action.TileId, action.XPos, action.YPos, action.Orientation, actionValue);
                 if (tilesToPlace.Count > 1)
                 {
-                    int poslist = action.YPos * 37 + action.XPos;
-                    int oldo = game.LandscapeTiles[action.TileId].Orientation;
+                    int location = action.YPos * 37 + action.XPos;
+                    int oldOrientation = game.LandscapeTiles[action.TileId].Orientation;
                     game.LandscapeTiles[action.TileId].Orientation = action.Orientation;
                     if (action.XPos >= 0)
                     {
-                        player.TilePlacementOrders.Add(new KeyValuePair<int, byte>(poslist, (byte)action.TileId));
+                        player.TilePlacementOrders.Add(new KeyValuePair<int, byte>(location, (byte)action.TileId));
                         game.LandscapeTiles[action.TileId].Coordinate = new Coordinate() { X = action.XPos, Y = action.YPos };
                     }
                     tilesToPlace.Remove(action.TileId);
@@ -278,7 +277,7 @@ namespace garvoVo.Logic.IXS.AI
                     {
                         player.TilePlacementOrders.RemoveAt(player.TilePlacementOrders.Count - 1);
                     }
-                    game.LandscapeTiles[action.TileId].Orientation = oldo;
+                    game.LandscapeTiles[action.TileId].Orientation = oldOrientation;
                 }
                 if (actionValue > total)
                 {
