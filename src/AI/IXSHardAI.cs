@@ -69,12 +69,12 @@ namespace garvoVo.Logic.IXS.AI
 
             int minDiffIndex = -1;
             double pointsPerGoldVal = pointsPerGold[aiPersonality][gameCopy.CurrentRoundIndex];
-            int numNeutrals = 0;
+            int numGoldScorings = 0;
             for (int round = gameCopy.CurrentRoundIndex; round < gameCopy.Rounds.Count; round++)
                 foreach (int id in gameCopy.Rounds[round])
                     if (gameCopy.RoundScorings[id].Id == 9)
-                        numNeutrals++;
-            pointsPerGoldVal += numNeutrals*0.1;
+                        numGoldScorings++;
+            pointsPerGoldVal += numGoldScorings*0.1;
             IXSBaseAI.CalculateQuickPricesAndDeltas(gameCopy, playerId, playerIndex, valueToEachPlayer, ref idealPricing, ref idealIncreases, ref minDiffIndex, pointsPerGoldVal, averageGold, aiPersonality);
             for (int i = 0; i < 3; i++)
             {
@@ -197,9 +197,9 @@ namespace garvoVo.Logic.IXS.AI
                 for (int j = k; j < size; j++)
                 {
                     Move tmp = moveList[j];
-                    int tmpInt = moveList[j].sortScore;
+                    int tmpScore = moveList[j].sortScore;
                     int m = j;
-                    while ((m >= k) && (moveList[m - k].sortScore < tmpInt))
+                    while ((m >= k) && (moveList[m - k].sortScore < tmpScore))
                     {
                         moveList[m] = moveList[m - k];
                         m = m - k;
@@ -378,7 +378,6 @@ namespace garvoVo.Logic.IXS.AI
             List<List<int>> allPricingChoices = IXSBaseAI.GetAllSetPricePhaseChoices(gameCopy, nextPlayer);
             double[] idealPricing = new double[3];
             int[] idealIncreases = new int[3];
-            List<int> priceChoice = new List<int>();
             int minDiffIndex = -1;
             double averageGold = 0.0;
             foreach (KeyValuePair<Guid,Player> kvp in gameCopy.Players)
@@ -410,14 +409,14 @@ namespace garvoVo.Logic.IXS.AI
             int nextPlayerIndex = gameCopy.PlayerGuidsSorted.IndexOf(nextPlayer);
             var moveList = new List<Move>();
             List<KeyValuePair<Guid, int>> allPurchasingChoices = IXSBaseAI.GetAllPurchasingPhaseChoices(gameCopy, nextPlayer);
-            double pointsVal = pointsPerGold[aiPersonality][gameCopy.CurrentRoundIndex];
+            double pointsPerGoldVal = pointsPerGold[aiPersonality][gameCopy.CurrentRoundIndex];
             foreach (KeyValuePair<Guid, int> purchase in allPurchasingChoices)
             {
                 int sortVal = 0;
                 if (purchase.Key != Guid.Empty)
                 {
                     Player player = gameCopy.Players[purchase.Key];
-                    sortVal = (int)(100.0 * (valueToEachPlayer[nextPlayerIndex][purchase.Value] / pointsVal - player.TilePrices[player.AvailableTiles.IndexOf(purchase.Value)]));
+                    sortVal = (int)(100.0 * (valueToEachPlayer[nextPlayerIndex][purchase.Value] / pointsPerGoldVal - player.TilePrices[player.AvailableTiles.IndexOf(purchase.Value)]));
                 }
                 Move move = new Move();
                 move.buyingChoice = purchase;
@@ -488,8 +487,8 @@ namespace garvoVo.Logic.IXS.AI
 
         private static readonly double CONNECTED_ROADS_POINTS_PER_ROUND = 1.0;
 
-        private static readonly double VIRTICAL_GROUP_OF_2 = 1.5;
-        private static readonly double VIRTICAL_POINTS_PER_ROUND = 1.0;
+        private static readonly double VERTICAL_GROUP_OF_2 = 1.5;
+        private static readonly double VERTICAL_POINTS_PER_ROUND = 1.0;
 
         private static readonly double SCROLL_POINTS_PER_ROUND = 1.0;
 
@@ -505,9 +504,9 @@ namespace garvoVo.Logic.IXS.AI
         private double CumulativeBrochsScoring(Player player)
         {
             double score = 0;
-            foreach (var playerKvp in player.Regions)
+            foreach (var regionKvp in player.Regions)
             {
-                Region region = playerKvp.Value;
+                Region region = regionKvp.Value;
                 if (region.LandscapeType != LandscapeType.Mountain) continue;
                 int nObjects = region.LandscapeObjects[(int)LandscapeObjectType.Broch];
                 if (nObjects == 1) // brochs points
@@ -536,9 +535,9 @@ namespace garvoVo.Logic.IXS.AI
         private double LighthouseShipScoring(Player player)
         {
             double score = 0;
-            foreach (var player_region in player.Regions)
+            foreach (var regionKvp in player.Regions)
             {
-                Region region = player_region.Value;
+                Region region = regionKvp.Value;
                 if (region.LandscapeType != LandscapeType.Water) continue;
                 if (region.LandscapeObjects[(int)LandscapeObjectType.Lighthouse] > 0)
                 {
@@ -844,7 +843,7 @@ namespace garvoVo.Logic.IXS.AI
                     }
                     int alphaTmp = alpha;
                     int betaTmp = beta;
-                    int tmpUndo = gameCopy.UndoActions.Count;
+                    int undoCountBefore = gameCopy.UndoActions.Count;
                     currDepth ++;
                     IXSBaseAI.RequestAppropriateAction(gameCopy, move, nextPlayer, aimm);
                     if (gameCopy.MetaGameInfos.GameEnded)
@@ -865,7 +864,7 @@ namespace garvoVo.Logic.IXS.AI
                         printMove(move);
                         Console.WriteLine(" at depth {0}, {3} ({1} of {2})",currDepth-1,i,numMovesToTry,gameCopy.Players[nextPlayer].Name);
                     }
-                    while (gameCopy.UndoActions.Count > tmpUndo)
+                    while (gameCopy.UndoActions.Count > undoCountBefore)
                         aimm.RequestUndo();
                     aimm.RequestAIResumeContinuing();
                     currDepth--;
@@ -948,52 +947,52 @@ namespace garvoVo.Logic.IXS.AI
             if (gameCopy.MetaGameInfos.GameEnded)
                 return player.Score + player.Gold * 0.2;
             double score = player.Score + player.Gold * pointsPerGold[aiPersonality][gameCopy.CurrentRoundIndex];
-            var dict = new List<int>[4];
+            var roundsUntilScoring = new List<int>[4];
             for (int i = 0; i < 4; i ++)
-                dict[i] = new List<int>();
+                roundsUntilScoring[i] = new List<int>();
             for (int i = gameCopy.CurrentRoundIndex; i < gameCopy.Rounds.Count; i ++)
             {
                 foreach (int item in gameCopy.Rounds[i])
-                    dict[item].Add(i - gameCopy.CurrentRoundIndex);
+                    roundsUntilScoring[item].Add(i - gameCopy.CurrentRoundIndex);
             }// add all future scorings first
             for (int type = 0; type < 4; type++)
             {
-                int size = dict[type].Count;
+                int size = roundsUntilScoring[type].Count;
                 if (size == 0)
                     continue;
-                int i = 0;
-                foreach (int item in dict[type])
-                    i += item;
+                int roundsToGoSum = 0;
+                foreach (int item in roundsUntilScoring[type])
+                    roundsToGoSum += item;
                 int scoring = gameCopy.RoundScorings[type].Id;
                 switch (scoring)
                 {
                     case 0: // most # squares
                         int squares = ActionController.NumSquaresOnMap(player, aimm);
-                        score += (2 * size * squares) + SQUARES_POINTS_PER_ROUND*i;
+                        score += (2 * size * squares) + SQUARES_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 1: // completed regions
                         int completed = ActionController.GetCompletedRegions(player, 0, LandscapeType.None).Count;
-                        score += size*completed + ANY_COMPLETE_POINTS_PER_ROUND*i;
+                        score += size*completed + ANY_COMPLETE_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 2: // most sheep
                         int sheepies = player.LandscapeObjects[(int)LandscapeObjectType.Sheep];
-                        score += size * sheepies + SHEEP_POINTS_PER_ROUND*i;
+                        score += size * sheepies + SHEEP_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 3: // completed regions of 3
                         int completed3 = ActionController.GetCompletedRegions(player, 3, LandscapeType.None).Count;
-                        score += 3 * size * completed3 + SIZE_3_COMPLETE_POINTS_PER_ROUND*i;
+                        score += 3 * size * completed3 + SIZE_3_COMPLETE_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 4:
-                        score += size*CumulativeBrochsScoring(player) + BROCHS_POINTS_PER_ROUND*i;
+                        score += size*CumulativeBrochsScoring(player) + BROCHS_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 5:
-                        int cas = player.LandscapeObjects[(int)LandscapeObjectType.Farm];
+                        int farms = player.LandscapeObjects[(int)LandscapeObjectType.Farm];
                         int lighthouses = player.LandscapeObjects[(int)LandscapeObjectType.Lighthouse];
                         int brochs = player.LandscapeObjects[(int)LandscapeObjectType.Broch];
-                        int min3 = Math.Min(cas,Math.Min(lighthouses,brochs));
-                        int max3 = Math.Max(cas, Math.Max(lighthouses, brochs));
-                        int med3 = cas+lighthouses+brochs - min3 - max3;
-                        score += 5 * size * min3 + INCOMPLETE_SET_OF_BUILDINGS*size*med3 + SET_OF_BUILDINGS_POINTS_PER_ROUND*i;
+                        int min3 = Math.Min(farms,Math.Min(lighthouses,brochs));
+                        int max3 = Math.Max(farms, Math.Max(lighthouses, brochs));
+                        int med3 = farms+lighthouses+brochs - min3 - max3;
+                        score += 5 * size * min3 + INCOMPLETE_SET_OF_BUILDINGS*size*med3 + SET_OF_BUILDINGS_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 6:
                         double diffWhisky = IXSBaseAI.DifferenceFromTop2OfResource(gameCopy, player, LandscapeObjectType.Whisky);
@@ -1010,7 +1009,7 @@ namespace garvoVo.Logic.IXS.AI
                         score += size * bonusShips;
                         break;
                     case 8:
-                        score += size*FarmAnimalScoring(player,gameCopy)+FARM_ANIMALS_POINTS_PER_ROUND*i;
+                        score += size*FarmAnimalScoring(player,gameCopy)+FARM_ANIMALS_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 9: // Gold
                         double diffGold = IXSBaseAI.DifferenceFromTop2OfResource(gameCopy, player,LandscapeObjectType.COUNT);
@@ -1020,27 +1019,27 @@ namespace garvoVo.Logic.IXS.AI
                         score += size * bonusGold;
                         break;
                     case 10:
-                        score += size*ConnectedCowScoring(player,gameCopy)+CONNECTED_COW_POINTS_PER_ROUND*i;
+                        score += size*ConnectedCowScoring(player,gameCopy)+CONNECTED_COW_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 11:
-                        score += size*LighthouseShipScoring(player)+LIGHTHOUSE_SHIP_POINTS_PER_ROUND*i;
+                        score += size*LighthouseShipScoring(player)+LIGHTHOUSE_SHIP_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 12:
-                        score += size*ConnectedRoadsScoring(player,gameCopy)+CONNECTED_ROADS_POINTS_PER_ROUND*i;
+                        score += size*ConnectedRoadsScoring(player,gameCopy)+CONNECTED_ROADS_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 13:
-                        score += size*ActionController.GetScoreForVerticalLines(gameCopy, player, aimm, VIRTICAL_GROUP_OF_2)+VIRTICAL_POINTS_PER_ROUND*i;
+                        score += size*ActionController.GetScoreForVerticalLines(gameCopy, player, aimm, VERTICAL_GROUP_OF_2)+VERTICAL_POINTS_PER_ROUND*roundsToGoSum;
                         break;
                     case 14: // waterway
-                        foreach (int numTurns in dict[type])
+                        foreach (int numTurns in roundsUntilScoring[type])
                             score += 2.0 * IXSBaseAI.LargestPredictedRegionOfType(gameCopy, player, LandscapeType.Water, numTurns, aiPersonality);
                         break;
                     case 15: // open farms
-                        foreach (var player_kvp in player.Regions)
+                        foreach (var regionKvp in player.Regions)
                         {
-                            Region region = player_kvp.Value;
+                            Region region = regionKvp.Value;
                             if (region.LandscapeType != LandscapeType.Mountain) continue;
-                            foreach (int numTurns in dict[type])
+                            foreach (int numTurns in roundsUntilScoring[type])
                                 score += 2.0 * IXSBaseAI.WeightedCompletedRegionSize(gameCopy, region, numTurns, aiPersonality);
                         }
                         break;
