@@ -251,7 +251,7 @@ namespace garvoVo.Logic.IXS.Controller
         {
             var scoringAction = (EarnScoreForBrochFarmLighthouseSetAction)action;
             scoringAction.OldScore = activeplayer.Score;
-            int earnScore = GetScoreForForBrochFarmLighthouseSet(activeplayer);
+            int earnScore = GetScoreForBrochFarmLighthouseSet(activeplayer);
 
             if (earnScore > 0)
             {
@@ -264,7 +264,7 @@ namespace garvoVo.Logic.IXS.Controller
             DoFollowupAction(action, game, activeplayer, messageManager);
         }
 
-        public static int GetScoreForForBrochFarmLighthouseSet(Player player)
+        public static int GetScoreForBrochFarmLighthouseSet(Player player)
         {
             return Math.Min(Math.Min(player.LandscapeObjects[(int)LandscapeObjectType.Broch], player.LandscapeObjects[(int)LandscapeObjectType.Farm]), player.LandscapeObjects[(int)LandscapeObjectType.Lighthouse]) * 5;
         }

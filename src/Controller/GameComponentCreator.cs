@@ -662,13 +662,13 @@ namespace garvoVo.Logic.IXS.Controller {
 
 
 		public static List<RoundScoring> CreateRoundScorings( CoreClrRandom randGenerator, bool wanderer, List<int> scoringtiles, bool randomize = false) {
-			var randomlists = new List<int>();
+			var availableScorings = new List<int>();
 			for (int i = 0; i < 16; i++) {
-				randomlists.Add(i);
+				availableScorings.Add(i);
 			}
 			if (wanderer) {
 				for (int i = 16; i < 20; i++) {
-					randomlists.Add(i);
+					availableScorings.Add(i);
 				}
 			}
 
@@ -676,41 +676,41 @@ namespace garvoVo.Logic.IXS.Controller {
 
 			var takenTiles = new List<int>();
 
-			var i1 = 0;
-			for (i1 = 0; i1 < scoringtiles.Count && i1 < 4; i1++) {
-				var pieceIndex = scoringtiles[i1];
+			var slot = 0;
+			for (slot = 0; slot < scoringtiles.Count && slot < 4; slot++) {
+				var pieceIndex = scoringtiles[slot];
 				takenTiles.Add(pieceIndex);
-				var temp = CreateRoundScorings(pieceIndex);
-				temp.Index = i1;
-				result.Add(temp);
+				var scoring = CreateRoundScoring(pieceIndex);
+				scoring.Index = slot;
+				result.Add(scoring);
 			}
 			foreach (var i in takenTiles)
 			{
-				randomlists.Remove(i);
+				availableScorings.Remove(i);
 			}
 
-			for (int i = i1; i < 4; i++) {
-				var pieceIndex = randomlists[randGenerator.Next(randomlists.Count)];
+			for (int i = slot; i < 4; i++) {
+				var pieceIndex = availableScorings[randGenerator.Next(availableScorings.Count)];
 				if (scoringtiles.Count > i) {
 					pieceIndex = scoringtiles[i];
 				}
-				randomlists.Remove(pieceIndex);
-				var temp = CreateRoundScorings(pieceIndex);
-				temp.Index = i;
-				result.Add(temp);
+				availableScorings.Remove(pieceIndex);
+				var scoring = CreateRoundScoring(pieceIndex);
+				scoring.Index = i;
+				result.Add(scoring);
 			}
 			if (randomize) {
 				for (int i = 0; i < 4; i++) {
 					var index = randGenerator.Next(4);
-					var x = result[i];
+					var swapped = result[i];
 					result[i] = result[index];
-					result[index] = x;
+					result[index] = swapped;
 				}
 			}
 			return result;
 		}
 
-		private static RoundScoring CreateRoundScorings(int pieceindex) {
+		private static RoundScoring CreateRoundScoring(int pieceindex) {
 			switch (pieceindex) {
 				case 0: return new RoundScoring() { Id = 0, Action = new EarnScorePerSquaresOnMapAction() { Score = 2 } };
 				case 1: return new RoundScoring() { Id = 1, Action = new EarnScoreForCompletedRegionAction() { MinSize = 1, Score = 1, LandscapeType = LandscapeType.None } };
@@ -750,7 +750,7 @@ namespace garvoVo.Logic.IXS.Controller {
 				case 2: return ActionController.GetScorePerRessources(LandscapeObjectType.Sheep, 1, 1, false, player, game, -1, null);
 				case 3: return ActionController.GetScoreForCompleteRegion(player, 3, LandscapeType.None, 3);
 				case 4: return ActionController.GetScorePerBrochsOnMountains(player, null);
-				case 5: return ActionController.GetScoreForForBrochFarmLighthouseSet(player);
+				case 5: return ActionController.GetScoreForBrochFarmLighthouseSet(player);
 				case 6: return ActionController.GetScoreForMostRessources(player, LandscapeObjectType.Whisky, game, null);
 				case 7: return ActionController.GetScoreForMostRessources(player, LandscapeObjectType.Ship, game, null);
 				case 8: return ActionController.GetScoreForAnimalsNextToFarms(player, game, null);

@@ -65,29 +65,29 @@ namespace garvoVo.Logic.IXS.Controller {
 
       foreach ( int tileId in tilesToPlace ) {
         bool restrictPermutation = false;
-        List<int> allowedPrecessors = new List<int>( ) { 255 };
+        List<int> allowedPredecessors = new List<int>( ) { 255 };
         foreach ( int placed in placedTiles ) {
           if ( placed > tileId ) {
             restrictPermutation = true;
-            allowedPrecessors.Add( placed );
+            allowedPredecessors.Add( placed );
           }
         }
 
         foreach ( int pos in buildablePositions ) {
-          if ( restrictPermutation && pos > 36 && !allowedPrecessors.Contains( player.Tiles[pos - 37] ) )
+          if ( restrictPermutation && pos > 36 && !allowedPredecessors.Contains( player.Tiles[pos - 37] ) )
             continue;
-          if ( restrictPermutation && pos > 0 && !allowedPrecessors.Contains( player.Tiles[pos - 1] ) )
+          if ( restrictPermutation && pos > 0 && !allowedPredecessors.Contains( player.Tiles[pos - 1] ) )
             continue;
-          if ( restrictPermutation && pos < player.Tiles.Length - 1 && !allowedPrecessors.Contains( player.Tiles[pos + 1] ) )
+          if ( restrictPermutation && pos < player.Tiles.Length - 1 && !allowedPredecessors.Contains( player.Tiles[pos + 1] ) )
             continue;
-          if ( restrictPermutation && pos < player.Tiles.Length - 37 && !allowedPrecessors.Contains( player.Tiles[pos + 37] ) )
+          if ( restrictPermutation && pos < player.Tiles.Length - 37 && !allowedPredecessors.Contains( player.Tiles[pos + 37] ) )
             continue;
 
           int ypos = pos / 37;
           int xpos = pos % 37;
-          for ( int o = 0; o < 4; o++ ) {
-            if ( PlacePiece( game, player, tileId, xpos, ypos, o, true ) ) {
-              options.Add( new ConstructionOrder { TileId = tileId, Orientation = o, XPos = xpos, YPos = ypos } );
+          for ( int orientation = 0; orientation < 4; orientation++ ) {
+            if ( PlacePiece( game, player, tileId, xpos, ypos, orientation, true ) ) {
+              options.Add( new ConstructionOrder { TileId = tileId, Orientation = orientation, XPos = xpos, YPos = ypos } );
             }
           }
         }
@@ -158,62 +158,62 @@ namespace garvoVo.Logic.IXS.Controller {
         throw new Exception( "No neighbors to the new placement" );
       }
       if ( leftneighborindex > 0 && leftneighborindex < player.Tiles.Length && player.Tiles[leftneighborindex] != 255 || leftneighbor != null ) {
-        LandscapeTile tmptilemarker = null;
+        LandscapeTile neighbortile = null;
         if ( leftneighbor != null ) {
-          tmptilemarker = leftneighbor;
+          neighbortile = leftneighbor;
         } else {
-          tmptilemarker = game.LandscapeTiles[player.Tiles[leftneighborindex]];
+          neighbortile = game.LandscapeTiles[player.Tiles[leftneighborindex]];
         }
-        if ( GetLandscapeType( tmptilemarker, Position.Right ) != GetLandscapeType( tile, Position.Left ) ) {
+        if ( GetLandscapeType( neighbortile, Position.Right ) != GetLandscapeType( tile, Position.Left ) ) {
           if ( onlytry ) {
             return false;
           } else {
-            throw new Exception( "Left neighbor should be " + GetLandscapeType( tile, Position.Left ) + " but is " + GetLandscapeType( tmptilemarker, Position.Right ) );
+            throw new Exception( "Left neighbor should be " + GetLandscapeType( tile, Position.Left ) + " but is " + GetLandscapeType( neighbortile, Position.Right ) );
           }
         }
       }
       if ( rightneighborindex > 0 && rightneighborindex < player.Tiles.Length && player.Tiles[rightneighborindex] != 255 || rightneighbor != null ) {
-        LandscapeTile tmptilemarker = null;
+        LandscapeTile neighbortile = null;
         if ( rightneighbor != null ) {
-          tmptilemarker = rightneighbor;
+          neighbortile = rightneighbor;
         } else {
-          tmptilemarker = game.LandscapeTiles[player.Tiles[rightneighborindex]];
+          neighbortile = game.LandscapeTiles[player.Tiles[rightneighborindex]];
         }
-        if ( GetLandscapeType( tmptilemarker, Position.Left ) != GetLandscapeType( tile, Position.Right ) ) {
+        if ( GetLandscapeType( neighbortile, Position.Left ) != GetLandscapeType( tile, Position.Right ) ) {
           if ( onlytry ) {
             return false;
           } else {
-            throw new Exception( "Right neighbor should be " + GetLandscapeType( tile, Position.Right ) + " but is " + GetLandscapeType( tmptilemarker, Position.Left ) );
+            throw new Exception( "Right neighbor should be " + GetLandscapeType( tile, Position.Right ) + " but is " + GetLandscapeType( neighbortile, Position.Left ) );
           }
         }
       }
       if ( topneighborindex > 0 && topneighborindex < player.Tiles.Length && player.Tiles[topneighborindex] != 255 || topneighbor != null ) {
-        LandscapeTile tmptilemarker = null;
+        LandscapeTile neighbortile = null;
         if ( topneighbor != null ) {
-          tmptilemarker = topneighbor;
+          neighbortile = topneighbor;
         } else {
-          tmptilemarker = game.LandscapeTiles[player.Tiles[topneighborindex]];
+          neighbortile = game.LandscapeTiles[player.Tiles[topneighborindex]];
         }
-        if ( GetLandscapeType( tmptilemarker, Position.Bottom ) != GetLandscapeType( tile, Position.Top ) ) {
+        if ( GetLandscapeType( neighbortile, Position.Bottom ) != GetLandscapeType( tile, Position.Top ) ) {
           if ( onlytry ) {
             return false;
           } else {
-            throw new Exception( "Top neighbor should be " + GetLandscapeType( tile, Position.Top ) + " but is " + GetLandscapeType( tmptilemarker, Position.Bottom ) );
+            throw new Exception( "Top neighbor should be " + GetLandscapeType( tile, Position.Top ) + " but is " + GetLandscapeType( neighbortile, Position.Bottom ) );
           }
         }
       }
       if ( bottomneighborindex > 0 && bottomneighborindex < player.Tiles.Length && player.Tiles[bottomneighborindex] != 255 || bottomneighbor != null ) {
-        LandscapeTile tmptilemarker = null;
+        LandscapeTile neighbortile = null;
         if ( bottomneighbor != null ) {
-          tmptilemarker = bottomneighbor;
+          neighbortile = bottomneighbor;
         } else {
-          tmptilemarker = game.LandscapeTiles[player.Tiles[bottomneighborindex]];
+          neighbortile = game.LandscapeTiles[player.Tiles[bottomneighborindex]];
         }
-        if ( GetLandscapeType( tmptilemarker, Position.Top ) != GetLandscapeType( tile, Position.Bottom ) ) {
+        if ( GetLandscapeType( neighbortile, Position.Top ) != GetLandscapeType( tile, Position.Bottom ) ) {
           if ( onlytry ) {
             return false;
           } else {
-            throw new Exception( "Bottom neighbor should be " + GetLandscapeType( tile, Position.Bottom ) + " but is " + GetLandscapeType( tmptilemarker, Position.Top ) );
+            throw new Exception( "Bottom neighbor should be " + GetLandscapeType( tile, Position.Bottom ) + " but is " + GetLandscapeType( neighbortile, Position.Top ) );
           }
         }
       }
@@ -355,21 +355,20 @@ namespace garvoVo.Logic.IXS.Controller {
       player.TilePlacementOrders.Clear( );
     }
 
-    public static void DoStartingRegions( LandscapeTile tile, Position position, int settoid ) {
+    public static void DoStartingRegions( LandscapeTile tile, Position position, int newid ) {
       int oldorientation = tile.Orientation;
       tile.Orientation = 0;
       if ( GetRegionId( tile, position ) == -1 ) {
-        int newid = settoid;
         LandscapeType landscapetype = GetLandscapeType( tile, position );
-        int tileorienatation = (int)position - tile.Orientation;
-        if ( tileorienatation < 0 ) {
-          tileorienatation = tileorienatation + 4;
+        int tileside = (int)position - tile.Orientation;
+        if ( tileside < 0 ) {
+          tileside = tileside + 4;
         }
-        tile.RegionIds[tileorienatation] = newid;
-        int leftpos = tileorienatation - 1;
+        tile.RegionIds[tileside] = newid;
+        int leftpos = tileside - 1;
         if ( leftpos < 0 )
           leftpos += 4;
-        int rightpos = tileorienatation + 1;
+        int rightpos = tileside + 1;
         if ( rightpos > 3 )
           rightpos -= 4;
         bool set = false;
@@ -392,7 +391,7 @@ namespace garvoVo.Logic.IXS.Controller {
           set = true;
         }
         if ( set ) {
-          int oppositepos = tileorienatation + 2;
+          int oppositepos = tileside + 2;
           if ( oppositepos > 3 )
             oppositepos -= 4;
           if ( tile.LandscapeTypes[oppositepos] == landscapetype ) {
@@ -418,15 +417,15 @@ namespace garvoVo.Logic.IXS.Controller {
         };
         player.Regions.Add( region.Id, region );
 
-        int tileorienatation = (int)position - tile.Orientation;
-        if ( tileorienatation < 0 ) {
-          tileorienatation = tileorienatation + 4;
+        int tileside = (int)position - tile.Orientation;
+        if ( tileside < 0 ) {
+          tileside = tileside + 4;
         }
-        tile.RegionIds[tileorienatation] = region.Id;
-        int leftpos = tileorienatation - 1;
+        tile.RegionIds[tileside] = region.Id;
+        int leftpos = tileside - 1;
         if ( leftpos < 0 )
           leftpos += 4;
-        int rightpos = tileorienatation + 1;
+        int rightpos = tileside + 1;
         if ( rightpos > 3 )
           rightpos -= 4;
         bool set = false;
@@ -451,7 +450,7 @@ namespace garvoVo.Logic.IXS.Controller {
           set = true;
         }
         if ( set ) {
-          int oppositepos = tileorienatation + 2;
+          int oppositepos = tileside + 2;
           if ( oppositepos > 3 )
             oppositepos -= 4;
           if ( tile.LandscapeTypes[oppositepos] == region.LandscapeType ) {
@@ -471,15 +470,15 @@ namespace garvoVo.Logic.IXS.Controller {
         neighborregion.OpenEdges--;
         if ( !neighborregion.TileIds.Contains( tile.Id ) )
           neighborregion.TileIds.Add( tile.Id );
-        int tileorienatation = (int)neighborpos - tile.Orientation;
-        if ( tileorienatation < 0 ) {
-          tileorienatation = tileorienatation + 4;
+        int tileside = (int)neighborpos - tile.Orientation;
+        if ( tileside < 0 ) {
+          tileside = tileside + 4;
         }
-        if ( tile.RegionIds[tileorienatation] <= -1 ) {
-          tile.RegionIds[tileorienatation] = foundid;
-        } else if ( tile.RegionIds[tileorienatation] != neighborregion.Id ) {
+        if ( tile.RegionIds[tileside] <= -1 ) {
+          tile.RegionIds[tileside] = foundid;
+        } else if ( tile.RegionIds[tileside] != neighborregion.Id ) {
           // need to merge
-          Region tileregion = player.Regions[tile.RegionIds[tileorienatation]];
+          Region tileregion = player.Regions[tile.RegionIds[tileside]];
           foreach ( int tileid in neighborregion.TileIds ) {
             LandscapeTile mergetile = game.LandscapeTiles[tileid];
             if ( !tileregion.TileIds.Contains( tileid ) )
@@ -497,10 +496,10 @@ namespace garvoVo.Logic.IXS.Controller {
           player.Regions.Remove( neighborregion.Id );
           neighborregion = tileregion;
         }
-        int leftpos = tileorienatation - 1;
+        int leftpos = tileside - 1;
         if ( leftpos < 0 )
           leftpos += 4;
-        int rightpos = tileorienatation + 1;
+        int rightpos = tileside + 1;
         if ( rightpos > 3 )
           rightpos -= 4;
         bool set = false;
@@ -517,7 +516,7 @@ namespace garvoVo.Logic.IXS.Controller {
           set = true;
         }
         if ( set ) {
-          int oppositepos = tileorienatation + 2;
+          int oppositepos = tileside + 2;
           if ( oppositepos > 3 )
             oppositepos -= 4;
           if ( tile.LandscapeTypes[oppositepos] == neighborregion.LandscapeType ) {
@@ -590,11 +589,11 @@ namespace garvoVo.Logic.IXS.Controller {
     }
 
     public static LandscapeType GetLandscapeType( LandscapeTile tile, Position position ) {
-      int tileorienatation = (int)position - tile.Orientation;
-      if ( tileorienatation < 0 ) {
-        tileorienatation = tileorienatation + 4;
+      int tileside = (int)position - tile.Orientation;
+      if ( tileside < 0 ) {
+        tileside = tileside + 4;
       }
-      return tile.LandscapeTypes[tileorienatation];
+      return tile.LandscapeTypes[tileside];
     }
 
     public static bool HasLandscapeType( LandscapeTile tile, LandscapeType type ) {
@@ -607,11 +606,11 @@ namespace garvoVo.Logic.IXS.Controller {
     }
 
     public static int GetRegionId( LandscapeTile tile, Position position ) {
-      int tileorienatation = (int)position - tile.Orientation;
-      if ( tileorienatation < 0 ) {
-        tileorienatation = tileorienatation + 4;
+      int tileside = (int)position - tile.Orientation;
+      if ( tileside < 0 ) {
+        tileside = tileside + 4;
       }
-      return tile.RegionIds[tileorienatation];
+      return tile.RegionIds[tileside];
     }
 
     public static bool HasAnyRoads( LandscapeTile tile ) {
@@ -620,65 +619,65 @@ namespace garvoVo.Logic.IXS.Controller {
 
     public static bool WillConnectToCastle( Game game, Player player, int location, LandscapeTile tile ) {
       // check top
-      int neighborindex = player.Tiles[location - 37];
+      int neighborTileId = player.Tiles[location - 37];
       int orientedside = 4 - tile.Orientation & 3;
-      if ( ( neighborindex != 255 ) && ( game.LandscapeTiles[neighborindex].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
+      if ( ( neighborTileId != 255 ) && ( game.LandscapeTiles[neighborTileId].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
         return true;
       }
       // check left
-      neighborindex = player.Tiles[location - 1];
+      neighborTileId = player.Tiles[location - 1];
       orientedside = 5 - tile.Orientation & 3;
-      if ( ( neighborindex != 255 ) && ( game.LandscapeTiles[neighborindex].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
+      if ( ( neighborTileId != 255 ) && ( game.LandscapeTiles[neighborTileId].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
         return true;
       }
       // check right
-      neighborindex = player.Tiles[location + 1];
+      neighborTileId = player.Tiles[location + 1];
       orientedside = 7 - tile.Orientation & 3;
-      if ( ( neighborindex != 255 ) && ( game.LandscapeTiles[neighborindex].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
+      if ( ( neighborTileId != 255 ) && ( game.LandscapeTiles[neighborTileId].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
         return true;
       }
       // check bottom
-      neighborindex = player.Tiles[location + 37];
+      neighborTileId = player.Tiles[location + 37];
       orientedside = 6 - tile.Orientation & 3;
-      if ( ( neighborindex != 255 ) && ( game.LandscapeTiles[neighborindex].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
+      if ( ( neighborTileId != 255 ) && ( game.LandscapeTiles[neighborTileId].ConnectedToCastle ) && ( tile.Roads[orientedside][orientedside] ) ) {
         return true;
       }
       return false;
     }
 
     public static bool GetRoadConnection( LandscapeTile tile, Position position ) {
-      int tileorienatation = (int)position - tile.Orientation;
-      if ( tileorienatation < 0 ) {
-        tileorienatation = tileorienatation + 4;
+      int tileside = (int)position - tile.Orientation;
+      if ( tileside < 0 ) {
+        tileside = tileside + 4;
       }
-      return tile.Roads[tileorienatation][tileorienatation];
+      return tile.Roads[tileside][tileside];
     }
 
     public static bool ConnectedToCastleFrom( LandscapeTile tile, Player player, Game game, Position position, List<CastleRoadConnection> visited ) {
       if ( tile.Id >= 74 && tile.Id <= 78 ) {
         return true;
       }
-      int tileorienatation = (int)position - tile.Orientation;
-      if ( tileorienatation < 0 ) {
-        tileorienatation = tileorienatation + 4;
+      int tileside = (int)position - tile.Orientation;
+      if ( tileside < 0 ) {
+        tileside = tileside + 4;
       }
       for ( int i = 0; i < 4; i++ ) {
-        int baseconnection = tileorienatation + i;
+        int baseconnection = tileside + i;
         if ( baseconnection > 3 )
           baseconnection -= 4;
         int checkposition = (int)position + i;
         if ( checkposition > 3 )
           checkposition -= 4;
-        if ( tile.Roads[tileorienatation][baseconnection] ) {
-          foreach ( CastleRoadConnection location in visited ) {
-            if ( location.TileId == tile.Id && location.Checkposition == checkposition ) {
+        if ( tile.Roads[tileside][baseconnection] ) {
+          foreach ( CastleRoadConnection connection in visited ) {
+            if ( connection.TileId == tile.Id && connection.Checkposition == checkposition ) {
               return false;
             }
           }
           visited.Add( new CastleRoadConnection { Checkposition = checkposition, TileId = tile.Id } );
-          int neighborindex = GetNeighborFieldID( tile, player, (Position)( checkposition ) );
-          if ( neighborindex != 255 ) {
-            if ( ConnectedToCastleFrom( game.LandscapeTiles[neighborindex], player, game, GetOppositePosition( (Position)( checkposition ) ), visited ) ) {
+          int neighborTileId = GetNeighborFieldID( tile, player, (Position)( checkposition ) );
+          if ( neighborTileId != 255 ) {
+            if ( ConnectedToCastleFrom( game.LandscapeTiles[neighborTileId], player, game, GetOppositePosition( (Position)( checkposition ) ), visited ) ) {
               return true;
             }
           }
