@@ -769,14 +769,14 @@ namespace garvoVo.Logic.IXS.Controller
 
         private static void ExecuteEarnScorePerBrochsOnMountainsAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
-            var monumentsAction = (EarnScorePerBrochsOnMountainsAction)action;
-            monumentsAction.OldScore = activeplayer.Score;
+            var scoringAction = (EarnScorePerBrochsOnMountainsAction)action;
+            scoringAction.OldScore = activeplayer.Score;
             int earnScore = GetScorePerBrochsOnMountains(activeplayer, messageManager);
 
             activeplayer.Score += earnScore;
 
             //Add undo
-            game.UndoActions.Insert(0, monumentsAction);
+            game.UndoActions.Insert(0, scoringAction);
             DoFollowupAction(action, game, activeplayer, messageManager);
         }
 
