@@ -587,7 +587,7 @@ namespace garvoVo.Logic.IXS.Controller {
 				});
 				tiles.Add(new LandscapeTile {
 					Id = 80,
-					LandscapeObjects = new int[][]						{new int[8],new int[8],new int[8],new int[8],new int[]{0,0,0,1,0,0,0,10} },
+					LandscapeObjects = new int[][]						{new int[8],new int[8],new int[8],new int[8],new int[]{0,0,0,1,0,0,0,1} },
 					LandscapeTypes = new LandscapeType[] { LandscapeType.Water, LandscapeType.Pasture, LandscapeType.Water, LandscapeType.Mountain, LandscapeType.Pasture},Roads = new bool[][] {new bool[4], new bool[4], new bool[4], new bool[4]},
 					NeighborIds = new int[] { -1, -1, -1, -1 }
 					,RegionIds = new int[] { -1, -1, -1, -1, -1 }
