@@ -898,7 +898,7 @@ namespace garvoVo.Logic.IXS.Controller
         private static void ExecuteConstructionPhaseAction(IXSActionBase action, Game game, Player activeplayer, IIXSMessageManager messageManager)
         {
             var constructionAction = (ConstructionPhaseAction)action;
-            constructionAction.OldAwaigingInputFromPlayers = new List<Guid>(game.AwaitingEndTurnFromPlayers);
+            constructionAction.OldAwaigingInputFromPlayers = new List<Guid>(game.AwaitingInputFromPlayers);
             game.AwaitingInputFromPlayers.Clear();
             game.UndoActions.Insert(0, new UndoMarkerAction());
             game.UndoActions.Insert(0, constructionAction);
