@@ -1013,7 +1013,7 @@ namespace garvoVo.Logic.IXS.AI
                         break;
                     case 9: // Gold
                         double diffGold = IXSBaseAI.DifferenceFromTop2OfResource(gameCopy, player,LandscapeObjectType.COUNT);
-                        double bonusGold = MOST_OBJECTS_INTERCEPT + MOST_GOLD_SLOPE * diffGold;
+                        double bonusGold = MOST_GOLD_INTERCEPT + MOST_GOLD_SLOPE * diffGold;
                         bonusGold = Math.Min(5.0, bonusGold);
                         bonusGold = Math.Max(gameCopy.Players.Count == 2 ? 2 : 0, bonusGold);
                         score += size * bonusGold;
