@@ -598,7 +598,7 @@ namespace garvoVo.Logic.IXS.Controller {
 
     public static bool HasLandscapeType( LandscapeTile tile, LandscapeType type ) {
       for ( int i = 0; i < 5; i++ ) {
-        if ( GetLandscapeType( tile, (Position)i ) == type ) {
+        if ( tile.LandscapeTypes[i] == type ) {
           return true;
         }
       }
